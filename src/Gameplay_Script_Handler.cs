@@ -123,9 +123,8 @@ public class Gameplay_Script_Handler : MonoBehaviour
         // reload keeps that static value.
         Time.timeScale = 1;
         PlayerPrefs.SetInt("ChartBoastPart", 1);
-        // totalLevels is indexed from 1, so slot 0 goes unused and a level equal to Length is out
-        // of range inside loadNextLevel.
-        if (selectedLevel_Prefs <= totalLevels.Length)
+        // totalLevels is indexed from 1, so slot 0 goes unused and only levels below Length load.
+        if (selectedLevel_Prefs < totalLevels.Length)
         {
             loadNextLevel(selectedLevel_Prefs);
         }
@@ -616,9 +615,6 @@ public class Gameplay_Script_Handler : MonoBehaviour
         if (!level_complete_or_fail_event)
         {
             GameAnalytics.NewProgressionEvent(GAProgressionStatus.Fail, "level", "" + selectedLevel_Prefs, 1);
-            // A Complete progression is sent after Fail as well, so Complete counts include failed
-            // runs.
-            GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, "level", "" + selectedLevel_Prefs, 1);
             ConsoliGSSUtills.logScreen("User Failed LevelNo : " + selectedLevel_Prefs);
             gsh = null;
             level_complete_or_fail_event = true;
