@@ -352,6 +352,7 @@ public static class Scenes
             truckSpot.parkingInstruction = Off("ParkingInstruction", level);
             var carsOnTruck = Add<RemoveCars_ParkedInTruck>(Make("CarsOnTruck", level));
             carsOnTruck.carsToRemove = Make("Cars", carsOnTruck.gameObject);
+            truckSpot.carsParkedInTruck = carsOnTruck.gameObject;
         }
         return level;
     }

@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -97,15 +96,18 @@ namespace UnityEngine
             foreach (var b in Behaviours()) Refresh(b);
         }
 
-        /// <summary>Calls a method found by name, public or not, passing value when it takes one.</summary>
+        /// <summary>Calls a method found by name, public or not, passing value when it takes one.
+        /// As in Unity, an exception it throws is logged and the frame goes on.</summary>
         internal static object Call(object target, string name, object value)
         {
             var method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .FirstOrDefault(m => m.Name == name);
             if (method == null) return null;
             try { return method.Invoke(target, method.GetParameters().Length == 0 ? null : new[] { value }); }
-            catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+            catch (TargetInvocationException e) { LogException(e.InnerException); return null; }
         }
+
+        static void LogException(Exception e) => Debug.Log("Exception: " + e.GetType().Name + ": " + e.Message + " at " + e.TargetSite?.DeclaringType?.Name);
 
         /// <summary>Brings a behaviour in line with its object's state: Awake when first active,
         /// OnEnable/OnDisable as it goes live or not; an inactive object's coroutines stop.</summary>
@@ -135,7 +137,10 @@ namespace UnityEngine
         static void Advance(Routine r)
         {
             routines.Remove(r);
-            if (!r.body.MoveNext() || r.owner.destroyed || !r.owner.gameObject.activeInHierarchy) return;
+            bool more;
+            try { more = r.body.MoveNext(); }
+            catch (Exception e) { LogException(e); return; }
+            if (!more || r.owner.destroyed || !r.owner.gameObject.activeInHierarchy) return;
             r.at = time + ((r.body.Current as WaitForSeconds)?.seconds ?? 0);
             r.frame = frame + 1;
             routines.Add(r);

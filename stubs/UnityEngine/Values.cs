@@ -19,8 +19,6 @@ namespace UnityEngine
             float distance = (float)Math.Sqrt(toTarget.sqrMagnitude);
             return distance <= maxDistanceDelta || distance == 0 ? target : current + toTarget * (maxDistanceDelta / distance);
         }
-
-        public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
     }
 
     public struct Vector4
