@@ -58,7 +58,7 @@ namespace UnityEngine
             Time.deltaTime = 0.02f * Time.timeScale;
             time += 0.02 * Time.timeScale;
             for (fixedTime += 0.02 * Time.timeScale; fixedTime >= 0.02 - 1e-9; fixedTime -= 0.02) Send("FixedUpdate", false);
-            foreach (var b in Behaviours().Where(b => !b.started))
+            foreach (var b in Behaviours())
             {
                 if (!b.live || b.started) continue;
                 b.started = true;
