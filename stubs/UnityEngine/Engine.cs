@@ -38,8 +38,9 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (var root in objects.Where(o => o.transform.parent is null).ToList()) Kill(root);
-            routines.Clear(); doomed.Clear(); keep.Clear(); scenes.Clear(); log.Clear();
+            keep.Clear();
+            KillRoots();
+            routines.Clear(); doomed.Clear(); scenes.Clear(); log.Clear();
             keysPressed.Clear(); keysDown.Clear();
             PlayerPrefs.DeleteAll();
             Time.timeScale = 1;
@@ -74,6 +75,12 @@ namespace UnityEngine
             keysDown.Clear();
         }
 
+        /// <summary>Destroys every root object not kept across loads.</summary>
+        static void KillRoots()
+        {
+            foreach (var root in objects.Where(o => o.transform.parent is null && !keep.Contains(o)).ToList()) Kill(root);
+        }
+
         static List<MonoBehaviour> Behaviours() => objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
 
         static void Send(string message, bool afterStart)
@@ -82,13 +89,13 @@ namespace UnityEngine
                 if (b.live && (b.started || !afterStart)) Call(b, message, null);
         }
 
-        /// <summary>A load destroys every root not kept across loads, then builds the scene with
-        /// Awake and OnEnable held until the builder is done.</summary>
+        /// <summary>A load destroys the scene's roots, then builds the next with Awake and OnEnable
+        /// held until the builder is done.</summary>
         static void Load()
         {
             int index = pendingScene;
             pendingScene = -1;
-            foreach (var root in objects.Where(o => o.transform.parent is null && !keep.Contains(o)).ToList()) Kill(root);
+            KillRoots();
             activeScene = index;
             holding = true;
             try { scenes[index](); }
