@@ -22,6 +22,7 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> keysPressed = new HashSet<KeyCode>();
         static readonly List<Routine> routines = new List<Routine>();
         static readonly List<Object> doomed = new List<Object>();
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static bool holding, inFrame;
         static int frame;
         static double time, fixedTime;
@@ -103,12 +104,14 @@ namespace UnityEngine
             foreach (var b in Behaviours()) Refresh(b);
         }
 
-        /// <summary>Calls a method found by name, public or not, passing value when it takes one.
+        /// <summary>Calls a method found by name (looked up once per type), public or not, passing value when it takes one.
         /// As in Unity, an exception it throws is logged and the frame goes on.</summary>
         internal static object Call(object target, string name, object value)
         {
-            var method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .FirstOrDefault(m => m.Name == name);
+            var key = (target.GetType(), name);
+            if (!methods.TryGetValue(key, out var method))
+                methods[key] = method = key.Item1.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .FirstOrDefault(m => m.Name == name);
             if (method == null) return null;
             try { return method.Invoke(target, method.GetParameters().Length == 0 ? null : new[] { value }); }
             catch (TargetInvocationException e) { LogException(e.InnerException); return null; }
