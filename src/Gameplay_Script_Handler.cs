@@ -513,7 +513,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
 
     /// <summary>
     /// The dialog shows at once, but time freezes and the ad call waits 0.5 s so the click sound
-    /// and the dialog can finish first.
+    /// and the dialog can finish first; a resume within that wait cancels both.
     /// </summary>
     public void pause_game_play()
     {
@@ -529,6 +529,10 @@ public class Gameplay_Script_Handler : MonoBehaviour
     IEnumerator delayedTimeScaler_Pause()
     {
         yield return new WaitForSeconds(0.5f);
+        if (!pause_dailoug.activeSelf)
+        {
+            yield break;
+        }
         // A tiny non-zero scale instead of 0 keeps time moving only barely; resume sets it back to
         // 1.
         Time.timeScale = 0.0000001f;

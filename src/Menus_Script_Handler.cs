@@ -445,7 +445,7 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
 		case 3:
 			QualitySettings.SetQualityLevel (5, false);
 			QualitySettings.vSyncCount = 0;
-			QualitySettings.antiAliasing = 1;
+			QualitySettings.antiAliasing = 2;
 
 			lowGraphicsButton.sprite = lowCheckRed;
 			mediumGraphicsButton.sprite = mediumCheckRed;

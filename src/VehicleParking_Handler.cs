@@ -125,7 +125,9 @@ public class VehicleParking_Handler : MonoBehaviour
 			Gameplay_Script_Handler.gsh.parkingFiller.transform.parent.gameObject.SetActive(false);
 			// Resetting the meter to 0 keeps this branch from firing again on the next tick.
 			Gameplay_Script_Handler.gsh.parkingFiller.GetComponent<UnityEngine.UI.Image>().fillAmount = 0;
-			transform.GetChild(0).gameObject.SetActive(false);
+			if (transform.childCount != 0) {
+				transform.GetChild(0).gameObject.SetActive(false);
+			}
 		}
 		else if (isPlane && !levelCompleted && Gameplay_Script_Handler.gsh.parkingFiller.GetComponent<UnityEngine.UI.Image>().fillAmount == 1 && parkingFiller)
 		{

@@ -3,11 +3,12 @@ using SWS;
 
 /// <summary>
 /// Sits on a trigger child of a spline-moving vehicle. It stops the vehicle while another vehicle,
-/// the player or a robot is inside, and resumes at speed 5.
+/// the player or a robot is inside, and resumes at speed 5 once the last of them has left.
 /// </summary>
 public class stopCarsBEforeCollission : MonoBehaviour
 {
 	splineMove MoveController;
+	int vehiclesInside;
 	
 	void Start () {
 		MoveController = this.gameObject.GetComponent<splineMove>();
@@ -19,6 +20,7 @@ public class stopCarsBEforeCollission : MonoBehaviour
 		if (other.gameObject.tag == "Vehicle" || other.gameObject.tag == "colPlayer" || other.gameObject.tag == "Robot")
 		{
 			Debug.Log ("OnTriggerEnter lalalalalalalaala");
+			vehiclesInside++;
 
 			gameObject.transform.parent.GetComponent<splineMove> ().ChangeSpeed (0);
 
@@ -34,6 +36,10 @@ public class stopCarsBEforeCollission : MonoBehaviour
 	{
 		if (other.gameObject.tag == "Vehicle" || other.gameObject.tag == "colPlayer" || other.gameObject.tag == "Robot")
 		{
+			vehiclesInside--;
+			if (vehiclesInside > 0) {
+				return;
+			}
 			gameObject.transform.parent.GetComponent<splineMove> ().ChangeSpeed (5);
 
 			for (int i = 0; i < 4; i++) {

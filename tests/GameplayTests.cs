@@ -89,6 +89,11 @@ public class GameplayTests
         Assert.True(Source(0).isPlaying);
         gsh.pause_game_play();
         Assert.True(gsh.pause_dailoug.activeSelf);
+        Engine.Step(0.2f);
+        gsh.resume_game_play();
+        Engine.Step(0.5f);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(1, Host.Count("Ad shown: interstitial 3"));
     }
 
     [Fact]

@@ -109,7 +109,7 @@ public class MenuTests
         Assert.Equal((1, 0, 0), (QualitySettings.GetQualityLevel(), QualitySettings.vSyncCount, QualitySettings.antiAliasing));
         Assert.Equal(new[] { "LowGreen", "MediumRed", "HighRed" }, new[] { menu.lowGraphicsButton, menu.mediumGraphicsButton, menu.highGraphicsButton }.Select(i => i.sprite.name));
         menu.changeQuality_Settings(3);
-        Assert.Equal((5, 0, 1), (QualitySettings.GetQualityLevel(), QualitySettings.vSyncCount, QualitySettings.antiAliasing));
+        Assert.Equal((5, 0, 2), (QualitySettings.GetQualityLevel(), QualitySettings.vSyncCount, QualitySettings.antiAliasing));
         Assert.Equal(new[] { "LowRed", "MediumRed", "HighGreen" }, new[] { menu.lowGraphicsButton, menu.mediumGraphicsButton, menu.highGraphicsButton }.Select(i => i.sprite.name));
 
         var sound = SoundManager_Script._instance;
