@@ -10,11 +10,11 @@ using Xunit;
 
 public class GameplayTests
 {
-    static AudioSource Source(int child) => SoundManager_Script._instance.transform.GetChild(child).GetComponent<AudioSource>();
-    static Image Meter(Gameplay_Script_Handler gsh) => gsh.parkingFiller.GetComponent<Image>();
+    internal static AudioSource Source(int child) => SoundManager_Script._instance.transform.GetChild(child).GetComponent<AudioSource>();
+    internal static Image Meter(Gameplay_Script_Handler gsh) => gsh.parkingFiller.GetComponent<Image>();
 
     /// <summary>Parks the current vehicle on a spot of the level until the meter is full.</summary>
-    static GameObject Park(Gameplay_Script_Handler gsh, string spot)
+    internal static GameObject Park(Gameplay_Script_Handler gsh, string spot)
     {
         var vehicle = gsh.currentPlayer;
         Host.Touch(Host.Child(gsh.totalLevels[gsh.selectedLevel_Prefs], spot), Host.Body(vehicle));
@@ -444,8 +444,7 @@ public class GameplayRuleTests
             var gsh = Host.Level(level);
             if (level == 10)
             {
-                Host.Touch(Host.Child(gsh.totalLevels[10], "CarStage/HandOverSpot"), Host.Body(gsh.currentPlayer));
-                Engine.Step(2.3f);
+                GameplayTests.Park(gsh, "CarStage/HandOverSpot");
             }
             gsh.dropingCargoGameObject.AddComponent<Probe>();
             gsh.DropCargo();
@@ -460,7 +459,7 @@ public class GameplayRuleTests
         var gsh = Host.Level(1);
         var spot = Host.Child(gsh.totalLevels[1], "FinalSpot");
         var truck = Host.Body(gsh.currentPlayer);
-        var meter = gsh.parkingFiller.GetComponent<UnityEngine.UI.Image>();
+        var meter = GameplayTests.Meter(gsh);
         Host.Touch(spot, truck);
         Engine.Step(1f);
         Host.Touch(spot, truck, false);

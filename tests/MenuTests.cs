@@ -46,7 +46,7 @@ public class MenuTests
             PlayerPrefs.SetFloat("savedMusicVolume", 0.3f);
             PlayerPrefs.SetString("Coming_From_GP", "Yes");
         });
-        var music = SoundManager_Script._instance.transform.GetChild(0).GetComponent<AudioSource>();
+        var music = GameplayTests.Source(0);
         Assert.True(menu.consoli.activeSelf);
         Assert.Equal("A driving and flying game.", menu.aboutUs_Text_UI.text);
         Assert.Equal("https://privacy.example/store1", menu.currentPrivacyLink);
@@ -119,7 +119,7 @@ public class MenuTests
         sound.changeMusic_Vol();
         Assert.Equal(0.25f, AudioListener.volume);
         Assert.Equal(0.25f, PlayerPrefs.GetFloat("savedVolume"));
-        Assert.Equal(0.6f, sound.transform.GetChild(0).GetComponent<AudioSource>().volume);
+        Assert.Equal(0.6f, GameplayTests.Source(0).volume);
         Assert.Equal(0.6f, PlayerPrefs.GetFloat("savedMusicVolume"));
         menu.settingsDialoug(false);
         Assert.False(menu.settings_Dialoug.activeSelf);
