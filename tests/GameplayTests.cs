@@ -335,6 +335,8 @@ public class GameplayTests
         Assert.False(gsh.level_fail.activeSelf);
         Engine.Step(1f);
         Assert.True(gsh.level_fail.activeSelf);
+        Engine.Step(1f);
+        Assert.DoesNotContain(Engine.log, l => l.StartsWith("Exception"));
     }
 
     [Fact]
