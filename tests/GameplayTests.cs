@@ -47,7 +47,7 @@ public class GameplayTests
             Assert.Equal("GameplayMusic", Source(0).clip.name);
             Engine.Step(2f);
             Assert.Equal(n != 5, gsh.objective_dailoug.activeSelf);
-            Assert.DoesNotContain(Engine.log, l => l.StartsWith("Exception"));
+            Host.NoException();
         }
         var last = Host.Level(17);
         Assert.Equal(0.75f, last.directionalLight.intensity);
@@ -66,7 +66,7 @@ public class GameplayTests
         Assert.False(tilt.GetChild(5).gameObject.activeSelf);
 
         var outOfRange = Host.Level(18);
-        Assert.DoesNotContain(Engine.log, l => l.StartsWith("Exception"));
+        Host.NoException();
         Assert.Null(outOfRange.currentPlayer);
         Assert.True(outOfRange.loadingScreenObject.activeSelf);
     }
@@ -336,7 +336,7 @@ public class GameplayTests
         Engine.Step(1f);
         Assert.True(gsh.level_fail.activeSelf);
         Engine.Step(1f);
-        Assert.DoesNotContain(Engine.log, l => l.StartsWith("Exception"));
+        Host.NoException();
     }
 
     [Fact]

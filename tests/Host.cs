@@ -45,6 +45,9 @@ static class Host
         path.Split('/').Aggregate(parent.transform, (t, name) => t.Find(name)).gameObject;
 
     public static int Count(string line) => Engine.log.Count(l => l == line);
+
+    /// <summary>The engine logs what a script throws; none may have been thrown.</summary>
+    public static void NoException() => Assert.DoesNotContain(Engine.log, l => l.StartsWith("Exception"));
 }
 
 /// <summary>Put on a prefab, it tells the test which copy was made last, as the physics would
