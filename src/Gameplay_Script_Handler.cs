@@ -141,17 +141,16 @@ public class Gameplay_Script_Handler : MonoBehaviour
         {
             // The camera spawns at the first child of the level root, so every level prefab needs
             // its camera spawn point as child 0.
-            instantiatedCam = Instantiate(rccMainCamera, totalLevels[selectedLevel_Prefs].transform.GetChild(0).position, totalLevels[selectedLevel_Prefs].transform.GetChild(0).rotation) as GameObject;
+            instantiatedCam = Instantiate(rccMainCamera, totalLevels[selectedLevel_Prefs].transform.GetChild(0).position, totalLevels[selectedLevel_Prefs].transform.GetChild(0).rotation);
             landVehicleControls.SetActive(true);
             planeControls.SetActive(false);
             morePlaneControl.SetActive(false);
         }
         else
         {
-            instantiatedCam = Instantiate(planeMainCamera, totalLevels[selectedLevel_Prefs].transform.GetChild(0).position, totalLevels[selectedLevel_Prefs].transform.GetChild(0).rotation) as GameObject;
+            instantiatedCam = Instantiate(planeMainCamera, totalLevels[selectedLevel_Prefs].transform.GetChild(0).position, totalLevels[selectedLevel_Prefs].transform.GetChild(0).rotation);
             landVehicleControls.SetActive(false);
-            int tempVal = PlayerPrefs.GetInt("IsTiltOn", 0);
-            if (tempVal == 1)
+            if (PlayerPrefs.GetInt("IsTiltOn", 0) == 1)
             {
                 Debug.Log("1");
                 planeControls.SetActive(true);
@@ -422,7 +421,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
     /// </summary>
     public void spawnFlyingCar(Transform spawnArea)
     {
-        GameObject temp = Instantiate(flyingCar, spawnArea.position, spawnArea.rotation) as GameObject;
+        GameObject temp = Instantiate(flyingCar, spawnArea.position, spawnArea.rotation);
         instantiatedCam.GetComponent<AutoCam>().SetTarget(temp.transform);
         currentPlayer = temp;
     }
@@ -763,7 +762,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
         }
         else
         {
-            gsh.instantiatedCam.GetComponent<AutoCam>().SetTarget(currentPlayer.transform.GetChild(0).transform);
+            gsh.instantiatedCam.GetComponent<AutoCam>().SetTarget(currentPlayer.transform.GetChild(0));
             isCameraOn = false;
         }
     }
@@ -783,7 +782,6 @@ public class Gameplay_Script_Handler : MonoBehaviour
             cargoDropButton.SetActive(false);
         }
         chancesToDropCargoText.text = "" + chancesToDropCargo;
-        Vector3 myPos=currentPlayer.transform.position;
         int childIndexNo = 0;
 
         Debug.Log("airDirection: "+ airDirection);
@@ -818,8 +816,8 @@ public class Gameplay_Script_Handler : MonoBehaviour
         Quaternion myRotInCaro=currentPlayer.transform.Find("CardinalDirection").GetChild(childCardinalDirection).GetChild(childIndexNo).rotation;
         // A marker object is spawned at the target point so the cargo can home in on its
         // transform.
-        GameObject testingCubeTemp=Instantiate(testingCube, myPosInCaro, myRotInCaro) as GameObject;
-        GameObject bullet = Instantiate(dropingCargoGameObject, currentPlayer.transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
+        GameObject testingCubeTemp=Instantiate(testingCube, myPosInCaro, myRotInCaro);
+        GameObject bullet = Instantiate(dropingCargoGameObject, currentPlayer.transform.position, Quaternion.Euler(0, 0, 0));
         bullet.GetComponent<MoveTowardPointScript>().target = testingCubeTemp.transform;
         bullet.GetComponent<MoveTowardPointScript>().speed = 20;
     }

@@ -11,7 +11,7 @@ public class ObjectiveNotifier_Handler : MonoBehaviour
 
     void OnTriggerEnter(Collider col)
     {
-        if ((bool)col.transform.root.GetComponent<RCC_CarControllerV3>())
+        if (col.transform.root.GetComponent<RCC_CarControllerV3>())
         {
             nextObjective.SetActive(true);
             gameObject.SetActive(false);

@@ -52,7 +52,7 @@ public class SpawnVehicle_TypeHandler : MonoBehaviour
 
 		// The camera follows the plane's first child, not its root, so the prefab needs at least
 		// one child.
-		Gameplay_Script_Handler.gsh.instantiatedCam.GetComponent<AutoCam> ().SetTarget (tmp.transform.GetChild(0).transform);
+		Gameplay_Script_Handler.gsh.instantiatedCam.GetComponent<AutoCam> ().SetTarget (tmp.transform.GetChild(0));
 		Gameplay_Script_Handler.gsh.currentPlayer = tmp;  
 
 		Gameplay_Script_Handler.gsh.planeMiniMap.SetActive(true);

@@ -19,11 +19,8 @@ public class SplashVideo : MonoBehaviour
 
 	void Start()
 	{
-		SplashVideo splashVideo = GetComponent<SplashVideo> ();
-
-		// Reads company from this same component and plays the matching movie with hidden
-		// controls.
-		switch (splashVideo.company) {
+		// Plays the chosen company's movie with hidden controls.
+		switch (company) {
 
 		case Company.solraTor:
 

@@ -10,7 +10,6 @@ public class TimeScript : MonoBehaviour
 {
 	float minutes;
 	float seconds;
-	float temp;
 
 	public Text TimerText;//public variable is accessable in editor.
 	public float TimerVal;
@@ -60,7 +59,7 @@ public class TimeScript : MonoBehaviour
 			seconds = TimerVal % 60;
 			if (!Stop)
 			{
-				TimerText.text = string.Format("{0:00}:{1:00}",minutes, seconds).ToString();
+				TimerText.text = string.Format("{0:00}:{1:00}",minutes, seconds);
 			}
 		}
 
