@@ -84,7 +84,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
     public GameObject cargoDropCameraButton;
     public GameObject heatSinkFlaresThrowButton;
     public Text centerText;
-    bool isCameraOn;
+    bool isCargoDropCameraOn;
     public bool isFlaresThrow;
     public int customLevelNo = 1;
 
@@ -135,9 +135,9 @@ public class Gameplay_Script_Handler : MonoBehaviour
     /// true builds the car camera and land controls; false builds the plane camera and picks tilt
     /// or touch controls from the "IsTiltOn" setting.
     /// </summary>
-    public void checkType_VehicleForCamera(bool temp)
+    public void checkType_VehicleForCamera(bool isLandVehicle)
     {
-        if (temp)
+        if (isLandVehicle)
         {
             // The camera spawns at the first child of the level root, so every level prefab needs
             // its camera spawn point as child 0.
@@ -421,9 +421,9 @@ public class Gameplay_Script_Handler : MonoBehaviour
     /// </summary>
     public void spawnFlyingCar(Transform spawnArea)
     {
-        GameObject temp = Instantiate(flyingCar, spawnArea.position, spawnArea.rotation);
-        instantiatedCam.GetComponent<AutoCam>().SetTarget(temp.transform);
-        currentPlayer = temp;
+        GameObject car = Instantiate(flyingCar, spawnArea.position, spawnArea.rotation);
+        instantiatedCam.GetComponent<AutoCam>().SetTarget(car.transform);
+        currentPlayer = car;
     }
 
     public void rateUSButton()
@@ -462,20 +462,20 @@ public class Gameplay_Script_Handler : MonoBehaviour
         gp_3.SetActive(true);
     }
 
-    void objective_text(string temp)
+    void objective_text(string text)
     {
-        objective_dailoug.transform.GetChild(1).GetChild(0).GetComponent<Text>().text = temp;
+        objective_dailoug.transform.GetChild(1).GetChild(0).GetComponent<Text>().text = text;
     }
 
-    void objective_textSec(int temp)
+    void objective_textSec(int index)
     {
-        secObjective_dailoug.transform.GetChild(1).GetChild(0).GetComponent<Text>().text = secObjective[temp];
+        secObjective_dailoug.transform.GetChild(1).GetChild(0).GetComponent<Text>().text = secObjective[index];
     }
 
-    public void openSecondaryObjective(int temp)
+    public void openSecondaryObjective(int index)
     {
         secObjective_dailoug.SetActive(true);
-        objective_textSec(temp);
+        objective_textSec(index);
     }
 
     public void Ok_dailoug_pressed()
@@ -504,9 +504,9 @@ public class Gameplay_Script_Handler : MonoBehaviour
         }
     }
 
-    IEnumerator disable_game_play_buttons_on_start(float disable_time)
+    IEnumerator show_game_play_buttons_after_delay(float delay_time)
     {
-        yield return new WaitForSeconds(disable_time);
+        yield return new WaitForSeconds(delay_time);
         show_all_game_play_buttons();
     }
 
@@ -755,15 +755,15 @@ public class Gameplay_Script_Handler : MonoBehaviour
     /// </summary>
     public void switchCargoDropCamera()
     {
-        if (!isCameraOn)
+        if (!isCargoDropCameraOn)
         {
             gsh.instantiatedCam.GetComponent<AutoCam>().SetTarget(currentPlayer.transform.Find("DropCargoCameraTarget"));
-            isCameraOn = true;
+            isCargoDropCameraOn = true;
         }
         else
         {
             gsh.instantiatedCam.GetComponent<AutoCam>().SetTarget(currentPlayer.transform.GetChild(0));
-            isCameraOn = false;
+            isCargoDropCameraOn = false;
         }
     }
 
@@ -782,44 +782,44 @@ public class Gameplay_Script_Handler : MonoBehaviour
             cargoDropButton.SetActive(false);
         }
         chancesToDropCargoText.text = "" + chancesToDropCargo;
-        int childIndexNo = 0;
+        int airDirectionChild = 0;
 
         Debug.Log("airDirection: "+ airDirection);
         // An airDirection not listed here keeps index 0, and any other cardinalDirection keeps
         // index 0.
         if (airDirection == "backToFront")
         {
-            childIndexNo = 0;
+            airDirectionChild = 0;
         }
         else if (airDirection == "frontToBack")
         {
-            childIndexNo = 1;
+            airDirectionChild = 1;
         }
         else if(airDirection=="noAir") {
-            childIndexNo = 2;
+            airDirectionChild = 2;
         }
-        int childCardinalDirection = 0;
+        int cardinalDirectionChild = 0;
         
         if (cardinalDirection == "northToSouth")
         {
-            childCardinalDirection = 0;
+            cardinalDirectionChild = 0;
         }
         else if (cardinalDirection == "eastToWest")
         {
-            childCardinalDirection = 1;
+            cardinalDirectionChild = 1;
         }
-        Debug.Log("cardinalDirection childNo: "+ childCardinalDirection);
-        Debug.Log("childIndexNo childNo: "+ childIndexNo);
+        Debug.Log("cardinalDirection childNo: "+ cardinalDirectionChild);
+        Debug.Log("childIndexNo childNo: "+ airDirectionChild);
         // The target is a point under "CardinalDirection"/[cardinal]/[air] on the vehicle; for
         // example, northToSouth with frontToBack uses child 0, then child 1.
-        Vector3 myPosInCaro=currentPlayer.transform.Find("CardinalDirection").GetChild(childCardinalDirection).GetChild(childIndexNo).position;
-        Quaternion myRotInCaro=currentPlayer.transform.Find("CardinalDirection").GetChild(childCardinalDirection).GetChild(childIndexNo).rotation;
+        Vector3 dropPosition=currentPlayer.transform.Find("CardinalDirection").GetChild(cardinalDirectionChild).GetChild(airDirectionChild).position;
+        Quaternion dropRotation=currentPlayer.transform.Find("CardinalDirection").GetChild(cardinalDirectionChild).GetChild(airDirectionChild).rotation;
         // A marker object is spawned at the target point so the cargo can home in on its
         // transform.
-        GameObject testingCubeTemp=Instantiate(testingCube, myPosInCaro, myRotInCaro);
-        GameObject bullet = Instantiate(dropingCargoGameObject, currentPlayer.transform.position, Quaternion.Euler(0, 0, 0));
-        bullet.GetComponent<MoveTowardPointScript>().target = testingCubeTemp.transform;
-        bullet.GetComponent<MoveTowardPointScript>().speed = 20;
+        GameObject dropTarget=Instantiate(testingCube, dropPosition, dropRotation);
+        GameObject cargo = Instantiate(dropingCargoGameObject, currentPlayer.transform.position, Quaternion.Euler(0, 0, 0));
+        cargo.GetComponent<MoveTowardPointScript>().target = dropTarget.transform;
+        cargo.GetComponent<MoveTowardPointScript>().speed = 20;
     }
 
     /// <summary>

@@ -303,7 +303,7 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
 	}
 	#endregion
 
-	public void aboutUsDialoug (bool temp)
+	public void aboutUsDialoug (bool show)
 	{
 		#region Button Click Sound
 		if (SoundManager_Script._instance != null) {
@@ -311,14 +311,14 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
 		}
 		#endregion
 
-		if (temp == true) {
+		if (show == true) {
 			aboutUs_Dialoug.SetActive (true);
-		} else if (temp == false) {
+		} else if (show == false) {
 			aboutUs_Dialoug.SetActive (false);
 		}
 	}
 
-	public void settingsDialoug (bool temp)
+	public void settingsDialoug (bool show)
 	{
 		#region Button Click Sound
 		if (SoundManager_Script._instance != null) {
@@ -326,9 +326,9 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
 		}
 		#endregion
 
-		if (temp == true) {
+		if (show == true) {
 			settings_Dialoug.SetActive (true);
-		} else if (temp == false) {
+		} else if (show == false) {
 			settings_Dialoug.SetActive (false);
 		}
 	}
@@ -413,7 +413,7 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
 			
 	}
 
-	public void changeQuality_Settings (int temp)
+	public void changeQuality_Settings (int quality)
 	{
 		#region Button Click Sound
 		if (SoundManager_Script._instance != null) {
@@ -423,7 +423,7 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
 
 		// Maps button 1/2/3 to quality levels 1/3/5, with vSync off. Any other value changes
 		// nothing. Only the high setting turns on anti-aliasing.
-		switch (temp) {
+		switch (quality) {
 		case 1:
 			QualitySettings.SetQualityLevel (1, false);
 			QualitySettings.vSyncCount = 0;
@@ -503,9 +503,9 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
 	/// </summary>
 	public void PlayLevel (int levelNumber)
 	{
-		GameObject temp = level [levelNumber - 1].transform.GetChild (1).gameObject;
+		GameObject lockOverlay = level [levelNumber - 1].transform.GetChild (1).gameObject;
 		
-		if (temp.activeSelf == false) {
+		if (lockOverlay.activeSelf == false) {
 			
 			#region Button Click Sound
 			if (SoundManager_Script._instance != null) {

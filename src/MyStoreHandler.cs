@@ -64,14 +64,14 @@ public class MyStoreHandler : MonoBehaviour, IGSSInAppPurchases
 	#region On Enable ()
 	void OnEnable ()
 	{
-		ConsoliAds.onRewardedVideoAdShownEvent += rewardedAdCompleted2;
+		ConsoliAds.onRewardedVideoAdShownEvent += rewardedAdCompleted;
 	}
 	#endregion
 
 	#region On Disable ()
 	void OnDisable ()
 	{
-		ConsoliAds.onRewardedVideoAdShownEvent -= rewardedAdCompleted2;
+		ConsoliAds.onRewardedVideoAdShownEvent -= rewardedAdCompleted;
 	}
 	#endregion
         
@@ -148,7 +148,7 @@ public class MyStoreHandler : MonoBehaviour, IGSSInAppPurchases
 		/// Both this and the menu handler listen to the same rewarded event. The coin reward is
 		/// given only while inMyStoreRewardedAds is set.
 		/// </summary>
-		void rewardedAdCompleted2 ()
+		void rewardedAdCompleted ()
 		{
 		if (inMyStoreRewardedAds) {
 			ConsoliGSSUtills.logScreen("Rewarded video ad completed now giving reward of: "+ videoReward+" Coins");

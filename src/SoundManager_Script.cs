@@ -45,33 +45,33 @@ public class SoundManager_Script : MonoBehaviour {
 	}
 
 	//	Getting Saved Volume From Player Prefs
-	public void set_AudioListinerVolume (float temp)
+	public void set_AudioListinerVolume (float volume)
 	{
-		AudioListener.volume = temp;
+		AudioListener.volume = volume;
 		// Setting the slider value can raise its change event. If that event is wired to
 		// changeVolume, the same value gets saved again.
-		volumeSilder.value = temp;
+		volumeSilder.value = volume;
 	}
 
 	//	Getting Music Value From Player Prefs
-	public void set_AudioListinerMusic (float temp)
+	public void set_AudioListinerMusic (float volume)
 	{
-		transform.GetChild (0).GetComponent <AudioSource> ().volume = temp;
-		musicSilder.value = temp;
+		transform.GetChild (0).GetComponent <AudioSource> ().volume = volume;
+		musicSilder.value = volume;
 	}
 
-	public void playMusic_Sound (AudioClip temp)
+	public void playMusic_Sound (AudioClip clip)
 	{
-		transform.GetChild (0).GetComponent <AudioSource> ().clip = temp;
+		transform.GetChild (0).GetComponent <AudioSource> ().clip = clip;
 		transform.GetChild (0).GetComponent <AudioSource> ().Play ();
 	}
 
-	public void playMusic_Sound (AudioClip temp, float t)
+	public void playMusic_Sound (AudioClip clip, float volume)
 	{
-		transform.GetChild (0).GetComponent <AudioSource> ().clip = temp;
+		transform.GetChild (0).GetComponent <AudioSource> ().clip = clip;
 		transform.GetChild (0).GetComponent <AudioSource> ().Play ();
 		// The volume is set after Play, which overrides the saved music volume for this clip.
-		transform.GetChild (0).GetComponent <AudioSource> ().volume = t;
+		transform.GetChild (0).GetComponent <AudioSource> ().volume = volume;
 	}
 
 
@@ -98,9 +98,9 @@ public class SoundManager_Script : MonoBehaviour {
 		transform.GetChild (2).GetComponent <AudioSource> ().Play ();
 	}
 
-	public void levelFail_Or_CompleteSound (AudioClip temp)
+	public void levelFail_Or_CompleteSound (AudioClip clip)
 	{
-		transform.GetChild (3).GetComponent <AudioSource> ().clip = temp;
+		transform.GetChild (3).GetComponent <AudioSource> ().clip = clip;
 		transform.GetChild (3).GetComponent <AudioSource> ().Play ();
 	}
 

@@ -16,47 +16,47 @@ public class SpawnVehicle_TypeHandler : MonoBehaviour
 
 
 	/// <summary>
-	/// temp indexes cars and childNumber picks the spawn child of the current level. Cars get a
+	/// carIndex indexes cars and childNumber picks the spawn child of the current level. Cars get a
 	/// close camera, 8 back and 4 up, and the plane mini map is hidden.
 	/// </summary>
-	public void spawnCarType(int temp, int childNumber)
+	public void spawnCarType(int carIndex, int childNumber)
 	{
 		Gameplay_Script_Handler.gsh.planeMiniMap.SetActive(false);
 
-		GameObject tmp = Instantiate(cars [temp],
+		GameObject vehicle = Instantiate(cars [carIndex],
 			Gameplay_Script_Handler.gsh.totalLevels [Gameplay_Script_Handler.gsh.selectedLevel_Prefs].transform.GetChild(childNumber).position,
 			Gameplay_Script_Handler.gsh.totalLevels [Gameplay_Script_Handler.gsh.selectedLevel_Prefs].transform.GetChild(childNumber).rotation);
-		Gameplay_Script_Handler.gsh.instantiatedCam.GetComponent<RCC_Camera> ().SetPlayerCar (tmp);
+		Gameplay_Script_Handler.gsh.instantiatedCam.GetComponent<RCC_Camera> ().SetPlayerCar (vehicle);
 		Gameplay_Script_Handler.gsh.instantiatedCam.GetComponent<RCC_Camera> ().distance = 8;
 		Gameplay_Script_Handler.gsh.instantiatedCam.GetComponent<RCC_Camera> ().height = 4;
-		Gameplay_Script_Handler.gsh.currentPlayer = tmp;
+		Gameplay_Script_Handler.gsh.currentPlayer = vehicle;
 	}
 	/// <summary>
 	/// Trucks get a wider camera, 18 back and 8 up. The plane mini map is left as it is.
 	/// </summary>
-	public void spawnTruckType(int temp, int childNumber)
+	public void spawnTruckType(int truckIndex, int childNumber)
 	{
-		GameObject tmp = Instantiate (trucks [temp],
+		GameObject vehicle = Instantiate (trucks [truckIndex],
 			Gameplay_Script_Handler.gsh.totalLevels [Gameplay_Script_Handler.gsh.selectedLevel_Prefs].transform.GetChild(childNumber).position,
 			Gameplay_Script_Handler.gsh.totalLevels [Gameplay_Script_Handler.gsh.selectedLevel_Prefs].transform.GetChild(childNumber).rotation);
-		Gameplay_Script_Handler.gsh.instantiatedCam.GetComponent<RCC_Camera> ().SetPlayerCar (tmp);
-		Gameplay_Script_Handler.gsh.currentPlayer = tmp;
+		Gameplay_Script_Handler.gsh.instantiatedCam.GetComponent<RCC_Camera> ().SetPlayerCar (vehicle);
+		Gameplay_Script_Handler.gsh.currentPlayer = vehicle;
 		Gameplay_Script_Handler.gsh.instantiatedCam.GetComponent<RCC_Camera> ().distance = 18;
 		Gameplay_Script_Handler.gsh.instantiatedCam.GetComponent<RCC_Camera>().height = 8;
 	}
 	public void spawnPlane(int childNumber)
 	{
-		GameObject tmp = Instantiate(airplane,
+		GameObject vehicle = Instantiate(airplane,
 			Gameplay_Script_Handler.gsh.totalLevels [Gameplay_Script_Handler.gsh.selectedLevel_Prefs].transform.GetChild(childNumber).position,
 			Gameplay_Script_Handler.gsh.totalLevels [Gameplay_Script_Handler.gsh.selectedLevel_Prefs].transform.GetChild(childNumber).rotation);
 
 		// The camera follows the plane's first child, not its root, so the prefab needs at least
 		// one child.
-		Gameplay_Script_Handler.gsh.instantiatedCam.GetComponent<AutoCam> ().SetTarget (tmp.transform.GetChild(0));
-		Gameplay_Script_Handler.gsh.currentPlayer = tmp;  
+		Gameplay_Script_Handler.gsh.instantiatedCam.GetComponent<AutoCam> ().SetTarget (vehicle.transform.GetChild(0));
+		Gameplay_Script_Handler.gsh.currentPlayer = vehicle;  
 
 		Gameplay_Script_Handler.gsh.planeMiniMap.SetActive(true);
-		Gameplay_Script_Handler.gsh.planeMiniMap.GetComponent<MapCanvasController> ().playerTransform = tmp.transform;
+		Gameplay_Script_Handler.gsh.planeMiniMap.GetComponent<MapCanvasController> ().playerTransform = vehicle.transform;
 
 		// Only levels 7 and 10 set up the cargo canvas when the plane spawns.
 		if (Gameplay_Script_Handler.gsh.selectedLevel_Prefs == 7 || Gameplay_Script_Handler.gsh.selectedLevel_Prefs == 10)

@@ -26,8 +26,8 @@ public class SpeedParticlesEnabler : MonoBehaviour
 		}
 	}
 
-	void particlesState(bool temp)
+	void particlesState(bool active)
 	{
-		speedParticles.SetActive (temp);
+		speedParticles.SetActive (active);
 	}
 }

@@ -20,7 +20,7 @@ public class VehicleParking_Handler : MonoBehaviour
 	[Header("--- Final Parking Spot? ---")]
 	public bool isFinal;
 
-	bool parkingFiller;
+	bool isFilling;
 	bool levelCompleted;
 	bool isCar;
 	bool isPlane;
@@ -30,7 +30,7 @@ public class VehicleParking_Handler : MonoBehaviour
 	bool checkValue = true;
 
 	GameObject collidedVehicle;
-	Collider other;
+	Collider enteredCollider;
 
 	public GameObject nextParkingCollider;
 	public GameObject parkingInstruction;
@@ -49,7 +49,7 @@ public class VehicleParking_Handler : MonoBehaviour
 
 	void FixedUpdate()
 	{
-		if (parkingFiller && !levelCompleted) 
+		if (isFilling && !levelCompleted) 
 		{
 			// At the default 0.02 s physics step, 0.009 per tick fills the meter in 112 ticks,
 			// about 2.2 s. Image clamps fillAmount, so the last step lands on exactly 1.
@@ -57,13 +57,13 @@ public class VehicleParking_Handler : MonoBehaviour
 				Gameplay_Script_Handler.gsh.parkingFiller.GetComponent<UnityEngine.UI.Image> ().fillAmount += 0.009f;
 		}
 
-		if (isCar && !levelCompleted && Gameplay_Script_Handler.gsh.parkingFiller.GetComponent<UnityEngine.UI.Image> ().fillAmount == 1 && parkingFiller)
+		if (isCar && !levelCompleted && Gameplay_Script_Handler.gsh.parkingFiller.GetComponent<UnityEngine.UI.Image> ().fillAmount == 1 && isFilling)
 		{
 			// On levels 7, 9, 10 and 16 the parent of the collider that entered is destroyed.
 			if (Gameplay_Script_Handler.gsh.selectedLevel_Prefs == 7 || Gameplay_Script_Handler.gsh.selectedLevel_Prefs == 9 || Gameplay_Script_Handler.gsh.selectedLevel_Prefs == 10 || 
 				Gameplay_Script_Handler.gsh.selectedLevel_Prefs == 16) {
-				Destroy (other.transform.parent.gameObject);
-				Debug.Log (other.transform.parent.name + " Other's Parent Destroy");
+				Destroy (enteredCollider.transform.parent.gameObject);
+				Debug.Log (enteredCollider.transform.parent.name + " Other's Parent Destroy");
 			}
 
 			// Turning off the collider and renderer hides the spot and stops further triggers.
@@ -80,7 +80,7 @@ public class VehicleParking_Handler : MonoBehaviour
 				// child 1.
 				collidedVehicle.GetComponent<RCC_CarControllerV3>().mapCamera.SetActive(false);
 				collidedVehicle.GetComponent<RCC_CarControllerV3>().mapSprite.SetActive(false);
-				parkingFiller = false;
+				isFilling = false;
 		
 				if (!nextSpawnPlane) 
 				{
@@ -129,7 +129,7 @@ public class VehicleParking_Handler : MonoBehaviour
 				transform.GetChild(0).gameObject.SetActive(false);
 			}
 		}
-		else if (isPlane && !levelCompleted && Gameplay_Script_Handler.gsh.parkingFiller.GetComponent<UnityEngine.UI.Image>().fillAmount == 1 && parkingFiller)
+		else if (isPlane && !levelCompleted && Gameplay_Script_Handler.gsh.parkingFiller.GetComponent<UnityEngine.UI.Image>().fillAmount == 1 && isFilling)
 		{
 			// Same meter rule for planes. On a non-final spot the plane's car is dropped under the
 			// plane and cars[1] spawns at level child 7.
@@ -142,7 +142,7 @@ public class VehicleParking_Handler : MonoBehaviour
 			}
 			else
 			{
-				parkingFiller = false;
+				isFilling = false;
 
 				if (nextParkingCollider)
 				{
@@ -173,21 +173,21 @@ public class VehicleParking_Handler : MonoBehaviour
 		if (col.transform.root.GetComponent<RCC_CarControllerV3>()) 
 		{
 			collidedVehicle = col.transform.root.gameObject;
-			parkingFiller = true;
+			isFilling = true;
 			isCar = true;
 			isPlane = false;
 
 			Gameplay_Script_Handler.gsh.parkingFiller.transform.parent.gameObject.SetActive (true);
 			// Kept so the parking branch can destroy this collider's parent on some levels.
-			other = col;
+			enteredCollider = col;
 
-			Debug.Log (other.transform.parent.name + "Other's Parent");
+			Debug.Log (enteredCollider.transform.parent.name + "Other's Parent");
 		}
 		else if (col.transform.root.GetComponent<AeroplaneController>()) 
 		{
 			isCar = false;
 			isPlane = true;
-			parkingFiller = true;
+			isFilling = true;
 			collidedVehicle = col.transform.root.gameObject;
 			Gameplay_Script_Handler.gsh.parkingFiller.transform.parent.gameObject.SetActive (true);
 		}
@@ -200,13 +200,13 @@ public class VehicleParking_Handler : MonoBehaviour
 	{
 		if (col.transform.root.GetComponent<RCC_CarControllerV3>())
 		{
-			parkingFiller = false;
+			isFilling = false;
 			collidedVehicle = null;
 			Gameplay_Script_Handler.gsh.parkingFiller.transform.parent.gameObject.SetActive(false);
 		}
 		else if (col.transform.root.GetComponent<AeroplaneController>()) 
 		{
-			parkingFiller = false;
+			isFilling = false;
 			collidedVehicle = null;
 			Gameplay_Script_Handler.gsh.parkingFiller.transform.parent.gameObject.SetActive(false);
 		}
