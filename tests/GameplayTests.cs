@@ -23,7 +23,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J9_each_level_loads_with_its_vehicle_camera_controls_and_objective()
+    public void each_level_loads_with_its_vehicle_camera_controls_and_objective()
     {
         int[] planes = { 4, 6, 8, 9, 12, 14 }, trucks = { 1, 5, 11, 16 }, stormy = { 3, 4, 10, 11, 12, 13, 14, 16 }, banner = { 4, 5, 6, 8, 9, 12, 13, 14 };
         for (int n = 1; n <= 17; n++)
@@ -72,7 +72,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J10_pause_freezes_the_game_and_resume_restores_it()
+    public void pause_freezes_the_game_and_resume_restores_it()
     {
         var gsh = Host.Level(2);
         Engine.PressKey(KeyCode.Escape);
@@ -97,7 +97,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J11_restart_reloads_the_level_and_home_opens_the_menu()
+    public void restart_reloads_the_level_and_home_opens_the_menu()
     {
         var gsh = Host.Level(4);
         var player = gsh.currentPlayer;
@@ -115,7 +115,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J12_a_failed_level_shows_the_fail_dialog_once()
+    public void a_failed_level_shows_the_fail_dialog_once()
     {
         var gsh = Host.Level(3);
         gsh.level_fail_test = true;
@@ -148,7 +148,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J13_a_completed_level_unlocks_the_next_and_asks_for_a_rating()
+    public void a_completed_level_unlocks_the_next_and_asks_for_a_rating()
     {
         var gsh = Host.Level(3, () => PlayerPrefs.SetInt("unlockLevel", 3));
         gsh.level_complete_test = true;
@@ -172,7 +172,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J14_next_saves_the_next_level_below_10_reloads_from_10_and_opens_the_menu_past_the_last()
+    public void next_saves_the_next_level_below_10_reloads_from_10_and_opens_the_menu_past_the_last()
     {
         Host.Level(9).next_button_pressed();
         Engine.Step(0.02f);
@@ -188,7 +188,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J15_parking_fills_the_meter_then_completes_or_hands_over()
+    public void parking_fills_the_meter_then_completes_or_hands_over()
     {
         var gsh = Host.Level(1);
         var truck = Park(gsh, "FinalSpot");
@@ -227,7 +227,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J16_cargo_drops_use_chances_and_land_in_the_drop_area()
+    public void cargo_drops_use_chances_and_land_in_the_drop_area()
     {
         var gsh = Host.Level(7);
         var level = gsh.totalLevels[7];
@@ -264,7 +264,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J17_flares_burn_for_ten_seconds_once()
+    public void flares_burn_for_ten_seconds_once()
     {
         var gsh = Host.Level(9);
         var flares = gsh.currentPlayer.transform.Find("FlaresFollow").gameObject;
@@ -278,7 +278,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J18_rings_chain_hand_over_to_a_flying_car_and_blow_the_wing()
+    public void rings_chain_hand_over_to_a_flying_car_and_blow_the_wing()
     {
         var gsh = Host.Level(4);
         var plane = gsh.currentPlayer;
@@ -310,7 +310,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J19_checkpoints_show_the_next_and_the_timer_fails_the_level_at_zero()
+    public void checkpoints_show_the_next_and_the_timer_fails_the_level_at_zero()
     {
         var gsh = Host.Level(2);
         var checkpoint = Host.Child(gsh.totalLevels[2], "Checkpoint1");
@@ -340,7 +340,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J20_traffic_stops_for_vehicles_and_car_details_follow_the_car()
+    public void traffic_stops_for_vehicles_and_car_details_follow_the_car()
     {
         var gsh = Host.Level(2);
         var traffic = Host.Child(gsh.totalLevels[2], "TrafficCar");
@@ -380,7 +380,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J21_one_sound_manager_plays_music_and_effects_across_scenes()
+    public void one_sound_manager_plays_music_and_effects_across_scenes()
     {
         var menu = Host.Menu();
         var sound = SoundManager_Script._instance;

@@ -11,7 +11,7 @@ public class MenuTests
     static bool Locked(Menus_Script_Handler menu, int level) => menu.level[level - 1].transform.GetChild(1).gameObject.activeSelf;
 
     [Fact]
-    public void J1_splash_plays_the_movie_and_asks_for_consent()
+    public void splash_plays_the_movie_and_asks_for_consent()
     {
         Host.Menu(() => PlayerPrefs.DeleteKey("privacy"));
         var splash = Scenes.splash;
@@ -37,7 +37,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J2_menu_start_sets_up_ads_links_sound_and_returns_to_level_selection()
+    public void menu_start_sets_up_ads_links_sound_and_returns_to_level_selection()
     {
         var menu = Host.Menu(() =>
         {
@@ -68,7 +68,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J3_level_selection_plays_unlocked_levels_only()
+    public void level_selection_plays_unlocked_levels_only()
     {
         var menu = Host.Menu(() => PlayerPrefs.SetInt("unlockLevel", 3));
         menu.playButton();
@@ -100,7 +100,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J4_settings_set_quality_and_volumes()
+    public void settings_set_quality_and_volumes()
     {
         var menu = Host.Menu();
         menu.settingsDialoug(true);
@@ -126,7 +126,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J5_about_us_and_links_open_their_addresses()
+    public void about_us_and_links_open_their_addresses()
     {
         var menu = Host.Menu();
         menu.aboutUsDialoug(true);
@@ -146,7 +146,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J6_rewarded_videos_unlock_levels_and_give_coins()
+    public void rewarded_videos_unlock_levels_and_give_coins()
     {
         var menu = Host.Menu(() => PlayerPrefs.SetInt("unlockLevel", 15));
         var store = MyStoreHandler.myStoreInstance;
@@ -167,7 +167,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J7_purchases_fail_unpaid_and_deliver_when_paid()
+    public void purchases_fail_unpaid_and_deliver_when_paid()
     {
         var menu = Host.Menu();
         var store = MyStoreHandler.myStoreInstance;
@@ -205,7 +205,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J8_coins_are_saved_rewarded_and_checked_against_costs()
+    public void coins_are_saved_rewarded_and_checked_against_costs()
     {
         Host.Menu();
         var store = MyStoreHandler.myStoreInstance;
