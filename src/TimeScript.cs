@@ -85,7 +85,8 @@ public class TimeScript : MonoBehaviour
 		yield return new WaitForSeconds (0.5f);
 
 		// Polled every 0.5 s. Equality with 0 holds only because TimerVal drops in whole steps
-		// from a whole start value. gsh is null once the level has ended, and then the poll does nothing.
+		// from a whole start value. gsh is null once the level has ended, and then the poll does
+		// nothing.
 		if (TimerVal == 0 && Gameplay_Script_Handler.gsh != null) {
 			Gameplay_Script_Handler.gsh.level_fail_dailoug();
 		}
